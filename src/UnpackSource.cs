@@ -14,7 +14,7 @@ namespace UnpackMicrosoftSources {
 		}
 
 		private string BuildPath(string[] Path) {
-			string _curpath = @".\";
+			string _curpath = "." + System.IO.Path.DirectorySeparatorChar;
 			foreach (string _dir in Path) {
 				_curpath += _dir;
 
@@ -22,7 +22,7 @@ namespace UnpackMicrosoftSources {
 				// working directory.
 				if (!IsInsideBase(_curpath)) { return null; }
 				if (!Directory.Exists(_curpath)) { Directory.CreateDirectory(_curpath); }
-				_curpath += @"\";
+				_curpath += System.IO.Path.DirectorySeparatorChar;
 			}
 			return _curpath;
 		}
