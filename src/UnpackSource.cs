@@ -35,7 +35,9 @@ namespace UnpackMicrosoftSources {
 			string inputfilter = InputFilter;
 			StreamWriter sw = null;
 			foreach (string s in iin) {
-				if (s.Contains(inputfilter)) {
+				if (s.Contains(inputfilter) && s.Split(',').Length > 2) {
+					// Close the previous file before starting the next one.
+					if (sw != null) { sw.Close(); sw = null; }
 					int fpos = s.IndexOf(',');
 					// The path is the text between the first and second comma of the marker line.
 					string newpath = s.Remove(0, fpos + 1);
@@ -47,8 +49,6 @@ namespace UnpackMicrosoftSources {
 					int dpos = newpath.LastIndexOf('/') - 2 - filename.Length;
 					string[] path = newpath.Remove(dpos, newpath.Length - dpos).Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
 					Console.WriteLine(newpath.Remove(dpos, newpath.Length - dpos) + filename);
-					// Close the previous file before starting the next one.
-					if (sw != null) { sw.Close(); sw = null; }
 					string dir = BuildPath(path);
 					if (dir != null && IsInsideBase(dir + filename)) {
 						sw = new StreamWriter(dir + filename, false, System.Text.Encoding.Unicode);
@@ -59,6 +59,7 @@ namespace UnpackMicrosoftSources {
 				}
 				else {
 					// Lines before the first marker, or after a skipped path, are dropped.
+					// A line that holds the string but no second comma names no path and stays text.
 					if (sw != null) { sw.WriteLine(s); }
 				}
 			}

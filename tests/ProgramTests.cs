@@ -44,9 +44,9 @@ namespace UnpackMicrosoftSources {
 		[Fact]
 		public void UnpackWritesEachFileUnderItsFolders() {
 			string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-			string output = Unpack(root, "header", "x,/SRC/a/b/Deep.cs/1/Deep.cs,y", "deep", "x,/SRC/Top.cs/1/Top.cs,y", "top 1", "top 2");
+			string output = Unpack(root, "header", "x,/SRC/a/b/Deep.cs/1/Deep.cs,y", "deep", "see /SRC/, here", "x,/SRC/Top.cs/1/Top.cs,y", "top 1", "top 2");
 			string work = Path.Combine(root, "work");
-			Assert.Equal(new[] { "deep" }, File.ReadAllLines(Path.Combine(work, "a", "b", "Deep.cs")));
+			Assert.Equal(new[] { "deep", "see /SRC/, here" }, File.ReadAllLines(Path.Combine(work, "a", "b", "Deep.cs")));
 			Assert.Equal(new[] { "top 1", "top 2" }, File.ReadAllLines(Path.Combine(work, "Top.cs")));
 			Assert.Contains("a/b/Deep.cs", output);
 			Directory.Delete(root, true);
