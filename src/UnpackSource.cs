@@ -32,10 +32,9 @@ namespace UnpackMicrosoftSources {
 			string[] iin = File.ReadAllLines(InputFilename);
 			Console.WriteLine("Done.");
 			Console.WriteLine("Parsing...");
-			string inputfilter = InputFilter;
 			StreamWriter sw = null;
 			foreach (string s in iin) {
-				if (s.Contains(inputfilter) && s.Split(',').Length > 2) {
+				if (s.Contains(InputFilter) && s.Split(',').Length > 2) {
 					// Close the previous file before starting the next one.
 					if (sw != null) { sw.Close(); sw = null; }
 					int fpos = s.IndexOf(',');
@@ -43,7 +42,7 @@ namespace UnpackMicrosoftSources {
 					string newpath = s.Remove(0, fpos + 1);
 					fpos = newpath.IndexOf(',');
 					newpath = newpath.Remove(fpos, newpath.Length - fpos);
-					newpath = newpath.Replace(inputfilter, "");
+					newpath = newpath.Replace(InputFilter, "");
 					string filename = newpath.Remove(0, newpath.LastIndexOf('/') + 1);
 					// This must not be negative, or Remove throws.
 					int dpos = newpath.LastIndexOf('/') - 2 - filename.Length;
