@@ -29,11 +29,11 @@ namespace UnpackMicrosoftSources {
 
 		public void Go(string InputFilename, string InputFilter) {
 			Console.Write("Reading it all in...");
-			string[] iin = File.ReadAllLines(InputFilename);
+			string[] lines = File.ReadAllLines(InputFilename);
 			Console.WriteLine("Done.");
 			Console.WriteLine("Parsing...");
 			StreamWriter sw = null;
-			foreach (string s in iin) {
+			foreach (string s in lines) {
 				if (s.Contains(InputFilter) && s.Split(',').Length > 2) {
 					// Close the previous file before starting the next one.
 					if (sw != null) { sw.Close(); sw = null; }
